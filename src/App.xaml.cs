@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace XamDockManagerTesting
+{
+    public partial class App : Application
+    {
+    }
+}
