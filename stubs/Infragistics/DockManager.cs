@@ -290,11 +290,20 @@ namespace Infragistics.Windows.DockManager
 
         #region Constructor
 
+        private static readonly ControlTemplate ContentOnly = CreateContentOnly();
+
         public ContentPane()
+        {
+            Template = ContentOnly;
+        }
+
+        private static ControlTemplate CreateContentOnly()
         {
             FrameworkElementFactory presenter = new FrameworkElementFactory(typeof(ContentPresenter));
             presenter.SetValue(ContentPresenter.ContentProperty, new TemplateBindingExtension(ContentProperty));
-            Template = new ControlTemplate(typeof(ContentPane)) { VisualTree = presenter };
+            ControlTemplate template = new ControlTemplate(typeof(ContentPane)) { VisualTree = presenter };
+            template.Seal();
+            return template;
         }
 
         #endregion
