@@ -56,7 +56,7 @@ namespace XamDockManagerTesting
                 Row = 0,
                 Column = 1,
                 BindingMode = BindingMode.TwoWay,
-                BindingPath = new PropertyPath(string.Format("ParameterValues[col1].Value"))
+                BindingPath = new PropertyPath("ParameterValues[col1].Value")
             };
 
             field1.Settings.LabelPresenterStyle = new Style()

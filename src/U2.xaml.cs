@@ -59,7 +59,7 @@ namespace XamDockManagerTesting
                 Row = 0,
                 Column = 1,
                 BindingMode = BindingMode.TwoWay,
-                BindingPath = new PropertyPath(string.Format("ParameterValues[col1].Value"))
+                BindingPath = new PropertyPath("ParameterValues[col1].Value")
             };
 
             // Sits at column 2 beside Col 1 in row 0. Its path reads the "col2" entry, so renaming
@@ -70,7 +70,7 @@ namespace XamDockManagerTesting
                 Row = 0,
                 Column = 2,
                 BindingMode = BindingMode.TwoWay,
-                BindingPath = new PropertyPath(string.Format("ParameterValues[col2].Value"))
+                BindingPath = new PropertyPath("ParameterValues[col2].Value")
             };
 
             fieldLayout.Fields.Add(field1);
