@@ -53,7 +53,7 @@ namespace XamDockManagerTesting
         #endregion
 
         #region Buttons
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void AddTab_Click(object sender, RoutedEventArgs e)
         {
             // Alternates item types by position: with 0 items the new Tab 1 gets mod 1 and is an
             // O1, Tab 2 gets mod 0 and is an O2.
@@ -65,7 +65,7 @@ namespace XamDockManagerTesting
                 vm.Items.Add(new O1("Tab " + (vm.Items.Count + 1)));
         }
 
-        private void Button_Click_1(object sender, RoutedEventArgs e)
+        private void SaveLayout_Click(object sender, RoutedEventArgs e)
         {
             FileStream stream = null;
 
@@ -92,7 +92,7 @@ namespace XamDockManagerTesting
             }
         }
 
-        private void Button_Click_2(object sender, RoutedEventArgs e)
+        private void LoadLayout_Click(object sender, RoutedEventArgs e)
         {
             FileStream stream = null;
             try
@@ -140,7 +140,7 @@ namespace XamDockManagerTesting
             }
         }
 
-        private void Button_Click_3(object sender, RoutedEventArgs e)
+        private void RemoveTab_Click(object sender, RoutedEventArgs e)
         {
             // Any() guards against an empty list, where Last() would throw.
             if (vm.Items.Any())
