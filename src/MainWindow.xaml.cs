@@ -39,15 +39,15 @@ namespace XamDockManagerTesting
 
         #region Events
 
-        private void dockManager_ActivePaneChanged(object sender, RoutedPropertyChangedEventArgs<Infragistics.Windows.DockManager.ContentPane> e)
+        private void dockManager_ActivePaneChanged(object sender, RoutedPropertyChangedEventArgs<ContentPane> e)
         {
         }
 
-        private void dockManager_ToolWindowLoaded(object sender, Infragistics.Windows.DockManager.Events.PaneToolWindowEventArgs e)
+        private void dockManager_ToolWindowLoaded(object sender, PaneToolWindowEventArgs e)
         {
         }
 
-        private void dockManager_ToolWindowUnloaded(object sender, Infragistics.Windows.DockManager.Events.PaneToolWindowEventArgs e)
+        private void dockManager_ToolWindowUnloaded(object sender, PaneToolWindowEventArgs e)
         {
         }
         #endregion
@@ -120,7 +120,7 @@ namespace XamDockManagerTesting
                 behavior.HeaderMemberPath = "Header";
                 behavior.HeaderTemplate = (DataTemplate)dockManager.Resources["HeaderTemplate"];
                 behavior.ItemTemplate = (DataTemplate)dockManager.Resources["ItemTemplate"];
-                BindingOperations.SetBinding(behavior, TabGroupPaneItemsSourceBehavior.ItemsSourceProperty, new System.Windows.Data.Binding("Items"));
+                BindingOperations.SetBinding(behavior, TabGroupPaneItemsSourceBehavior.ItemsSourceProperty, new Binding("Items"));
                 // The DataContext is cleared before the behavior is attached and restored
                 // afterwards, so the relative "Items" binding resolves against the view model only
                 // once the behavior is in place.
