@@ -149,15 +149,15 @@ namespace Infragistics.Windows.DockManager
             }
 
             int selected = (int?)element.Attribute("SelectedIndex") ?? -1;
+            TabGroupPane group = pane as TabGroupPane;
             foreach (FrameworkElement child in element.Elements().Select(child => Restore(child, shown)).Where(child => child != null))
             {
-                if (pane is TabGroupPane)
-                    ((TabGroupPane)pane).Items.Add(child);
+                if (group != null)
+                    group.Items.Add(child);
                 else
                     ((PaneHost)pane).Panes.Add(child);
             }
 
-            TabGroupPane group = pane as TabGroupPane;
             if (group != null && selected < group.Items.Count)
                 group.SelectedIndex = selected;
 
